@@ -1,0 +1,8 @@
+namespace GALREVAN.Framework.Logging.Models.Enums
+{
+    public enum ActionEvent
+    {
+        Modify,
+        Delete
+    }
+}
