@@ -46,7 +46,7 @@ namespace GALREVAN.BaseContact.Plugins.Logging
             }
             catch (Exception ex)
             {
-                _logger.LogError("Call logging service error", ex);
+                _logger.LogError(ex, "Call logging service error");
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using GALREVAN.Framework.Business;
 using GALREVAN.Framework.Logging.Models.Enums;
@@ -80,8 +81,7 @@ namespace GALREVAN.BaseContact.Plugins.Logging.Tests
             await new ServiceLogRespartnerAfterSavedInterceptor(new RecordingLoggingService { Fail = true }, Logger<ServiceLogRespartnerAfterSavedInterceptor>()).Intercept(_applicationId, _partners, _actor);
 
             Assert.Empty(_bus.Messages);
-            Assert.Equal(5, _log.Count);
-            Assert.All(_log, line => Assert.Equal("Error: Call logging service error", line));
+            Assert.Equal(new[] { "NullReferenceException", "InvalidOperationException", "InvalidOperationException", "NullReferenceException", "InvalidOperationException" }.Select(name => "Error: Call logging service error " + name), _log);
         }
     }
 }

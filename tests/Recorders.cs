@@ -44,6 +44,6 @@ namespace GALREVAN.BaseContact.Plugins.Logging.Tests
         public IDisposable BeginScope<TState>(TState state) => null;
         public bool IsEnabled(LogLevel logLevel) => true;
         public void Log<TState>(LogLevel logLevel, EventId eventId, TState state, Exception exception, Func<TState, Exception, string> formatter)
-            => _lines.Add(logLevel + ": " + formatter(state, exception));
+            => _lines.Add(logLevel + ": " + formatter(state, exception) + " " + exception?.GetType().Name);
     }
 }
