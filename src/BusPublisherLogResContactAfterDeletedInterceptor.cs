@@ -41,8 +41,8 @@ namespace GALREVAN.BaseContact.Plugins.Logging
                 // The contacts are enumerated twice, once for ids and once for names. For contacts
                 // A and B, ids join as "idA,idB" and the message is "DeleteResContact[A,B]". An
                 // empty batch still publishes, with "" and "DeleteResContact[]".
-                var logTackingCreateEvent = new LogTrackingCreateEvent(applicationId, Guid.NewGuid(), "ResContact", actor.UserId, actor.FullName, actor.UserType, actor.GroupType, "ResContact", ActionEvent.Delete, "ResContactEntity", string.Empty, string.Empty, string.Empty, string.Join(",", resContacts.Select(x => x.Id.ToString())), "DeleteResContact[" + String.Join(",", resContacts.Select(x => x.Name).ToArray()) + "]", DateTime.UtcNow);
-                await _publisher.PublishAsync(logTackingCreateEvent);
+                var logTrackingCreateEvent = new LogTrackingCreateEvent(applicationId, Guid.NewGuid(), "ResContact", actor.UserId, actor.FullName, actor.UserType, actor.GroupType, "ResContact", ActionEvent.Delete, "ResContactEntity", string.Empty, string.Empty, string.Empty, string.Join(",", resContacts.Select(x => x.Id.ToString())), "DeleteResContact[" + String.Join(",", resContacts.Select(x => x.Name).ToArray()) + "]", DateTime.UtcNow);
+                await _publisher.PublishAsync(logTrackingCreateEvent);
             }
             catch (Exception ex)
             {

@@ -41,8 +41,8 @@ namespace GALREVAN.BaseContact.Plugins.Logging
                 // "ModifyResContact[A,B]" and the ids are comma-joined in the same order. A null
                 // name joins as an empty entry. An empty batch still publishes
                 // "ModifyResContact[]".
-                var logTackingCreateEvent = new LogTrackingCreateEvent(applicationId, Guid.NewGuid(), "ResContact", actor.UserId, actor.FullName, actor.UserType, actor.GroupType, "ResContact", ActionEvent.Modify, "ResContactEntity", string.Empty, string.Empty, string.Empty, string.Join(",", resContacts.Select(x => x.Id.ToString())), "ModifyResContact[" + String.Join(",", resContacts.Select(x => x.Name).ToArray()) + "]", DateTime.UtcNow);
-                await _publisher.PublishAsync(logTackingCreateEvent);
+                var logTrackingCreateEvent = new LogTrackingCreateEvent(applicationId, Guid.NewGuid(), "ResContact", actor.UserId, actor.FullName, actor.UserType, actor.GroupType, "ResContact", ActionEvent.Modify, "ResContactEntity", string.Empty, string.Empty, string.Empty, string.Join(",", resContacts.Select(x => x.Id.ToString())), "ModifyResContact[" + String.Join(",", resContacts.Select(x => x.Name).ToArray()) + "]", DateTime.UtcNow);
+                await _publisher.PublishAsync(logTrackingCreateEvent);
             }
             catch (Exception ex)
             {

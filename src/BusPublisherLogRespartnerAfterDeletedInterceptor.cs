@@ -45,8 +45,8 @@ namespace GALREVAN.BaseContact.Plugins.Logging
                 // Ids and names are joined in enumeration order. Partners P and Q give
                 // "DeleteResPartner[P,Q]". No partners gives "DeleteResPartner[]" and an empty id
                 // list.
-                var logTackingCreateEvent = new LogTrackingCreateEvent(applicationId, Guid.NewGuid(), "ResPartner", actor.UserId, actor.FullName, actor.UserType, actor.GroupType, "ResPartner", ActionEvent.Delete, "ResPartnerEntity", string.Empty, string.Empty, string.Empty, string.Join(",", resPartners.Select(x => x.Id.ToString())), "DeleteResPartner[" + String.Join(",", resPartners.Select(x => x.Name).ToArray()) + "]", DateTime.UtcNow);
-                await _publisher.PublishAsync(logTackingCreateEvent);
+                var logTrackingCreateEvent = new LogTrackingCreateEvent(applicationId, Guid.NewGuid(), "ResPartner", actor.UserId, actor.FullName, actor.UserType, actor.GroupType, "ResPartner", ActionEvent.Delete, "ResPartnerEntity", string.Empty, string.Empty, string.Empty, string.Join(",", resPartners.Select(x => x.Id.ToString())), "DeleteResPartner[" + String.Join(",", resPartners.Select(x => x.Name).ToArray()) + "]", DateTime.UtcNow);
+                await _publisher.PublishAsync(logTrackingCreateEvent);
             }
             catch (Exception ex)
             {

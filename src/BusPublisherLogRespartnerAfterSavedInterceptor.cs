@@ -40,8 +40,8 @@ namespace GALREVAN.BaseContact.Plugins.Logging
             {
                 // Saves are recorded as Modify. Partners P and Q give ids "idP,idQ" and the
                 // message "ModifyResPartner[P,Q]". An empty batch still sends one event.
-                var logTackingCreateEvent = new LogTrackingCreateEvent(applicationId, Guid.NewGuid(), "ResPartner", actor.UserId, actor.FullName, actor.UserType, actor.GroupType, "ResPartner", ActionEvent.Modify, "ResPartnerEntity", string.Empty, string.Empty, string.Empty, string.Join(",", resPartners.Select(x => x.Id.ToString())), "ModifyResPartner[" + String.Join(",", resPartners.Select(x => x.Name).ToArray()) + "]", DateTime.UtcNow);
-                await _publisher.PublishAsync(logTackingCreateEvent);
+                var logTrackingCreateEvent = new LogTrackingCreateEvent(applicationId, Guid.NewGuid(), "ResPartner", actor.UserId, actor.FullName, actor.UserType, actor.GroupType, "ResPartner", ActionEvent.Modify, "ResPartnerEntity", string.Empty, string.Empty, string.Empty, string.Join(",", resPartners.Select(x => x.Id.ToString())), "ModifyResPartner[" + String.Join(",", resPartners.Select(x => x.Name).ToArray()) + "]", DateTime.UtcNow);
+                await _publisher.PublishAsync(logTrackingCreateEvent);
             }
             catch (Exception ex)
             {
